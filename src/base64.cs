@@ -23,6 +23,7 @@ namespace UserModule_BASE64
             ushort O3 = 0;
             ushort O4 = 0;
             ushort TOEND = 0;
+            ushort PADS = 0;
             CrestronString RETVAL;
             // The result buffer is fixed at 57 ASCII characters.
             RETVAL  = new CrestronString( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 57, __caller__ );
@@ -108,9 +109,11 @@ namespace UserModule_BASE64
                     {
                     // Appends "=" (byte 61) until the length is a multiple of three, so "ABCD" (4)
                     // becomes "ABCD==" (6). The guard above skips this when no padding is needed.
+                    // PADS counts them, so a "=" in the data itself is not taken for padding.
                     while ( !Functions.TestForTrue  ( ( Functions.BoolToInt (__caller__.Mod( Functions.Length( PROCESS__DOLLAR__ ), 3 ) == 0))  ) ) 
                         { 
                         PROCESS__DOLLAR__  .UpdateValue ( PROCESS__DOLLAR__ + "="  ) ; 
+                        PADS = (ushort) ( PADS + 1 ) ; 
                         } 
                     
                     } 
@@ -129,7 +132,7 @@ namespace UserModule_BASE64
                 // removes it.
                 for ( I  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (I >= __FN_FORSTART_VAL__1) && (I <= __FN_FOREND_VAL__1) ) : ( (I <= __FN_FORSTART_VAL__1) && (I >= __FN_FOREND_VAL__1) ) ; I  += (ushort)__FN_FORSTEP_VAL__1) 
                     { 
-                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( !( __caller__.Byte( PROCESS__DOLLAR__ , 1 ) == 61 ) ))  ) ) 
+                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( Functions.Length( PROCESS__DOLLAR__ ) > PADS ))  ) ) 
                         { 
                         // VAL1 holds the low two bits of the first character, moved up to feed the
                         // second output digit. For "Man": 'M'=77 gives O1=77>>2=19 ("T") and
@@ -147,7 +150,7 @@ namespace UserModule_BASE64
                         } 
                     
                     
-                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( !( __caller__.Byte( PROCESS__DOLLAR__ , 1 ) == 61 ) ))  ) ) 
+                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( Functions.Length( PROCESS__DOLLAR__ ) > PADS ))  ) ) 
                         { 
                         // VAL2 holds the low four bits of the second character. For 'a'=97:
                         // O2=(97>>4)|16=22 ("W") and VAL2=(97&15)<<2=4.
@@ -160,7 +163,7 @@ namespace UserModule_BASE64
                     else 
                         {
                         O2 = (ushort) ( VAL1 ) ; 
-                        // TOEND is never cleared inside the loop. Since "=" is only ever appended
+                        // TOEND is never cleared inside the loop. Since padding is only ever appended
                         // at the end, only the last group can reach this branch.
                         TOEND = (ushort) ( 1 ) ; 
                         } 
@@ -178,7 +181,7 @@ namespace UserModule_BASE64
                         O3 = (ushort) ( 64 ) ; 
                         } 
                     
-                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( !( __caller__.Byte( PROCESS__DOLLAR__ , 1 ) == 61 ) ))  ) ) 
+                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( Functions.Length( PROCESS__DOLLAR__ ) > PADS ))  ) ) 
                         { 
                         O4 = (ushort) ( Functions.GetC( PROCESS__DOLLAR__ ) ) ; 
                         O4 = (ushort) ( O4 & 63 ) ; 

@@ -20,6 +20,7 @@ public class ModuleTests
         Assert.Equal("TWFu", encode("Man"));
         Assert.Equal("TWE=", encode("Ma"));
         Assert.Equal("TQ==", encode("M"));
+        Assert.Equal("cGFzcz13b3Jk", encode("pass=word"));
         Assert.Equal("", encode(""));
         string long45 = "The quick brown fox jumps over the lazy dog!!";
         Assert.Equal(Convert.ToBase64String(Encoding.ASCII.GetBytes(long45)).Substring(0, 57), encode(long45));
