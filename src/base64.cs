@@ -100,11 +100,11 @@ namespace UserModule_BASE64
             // Empty input skips encoding and returns "".
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (Functions.Length( PROCESS__DOLLAR__ ) > 0))  ) ) 
                 { 
-                O1 = (ushort) ( 0 ) ; 
-                O2 = (ushort) ( 0 ) ; 
-                O3 = (ushort) ( 0 ) ; 
-                O4 = (ushort) ( 0 ) ; 
-                TOEND = (ushort) ( 0 ) ; 
+                O1 = 0 ; 
+                O2 = 0 ; 
+                O3 = 0 ; 
+                O4 = 0 ; 
+                TOEND = 0 ; 
                 if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( !( __caller__.Mod( Functions.Length( PROCESS__DOLLAR__ ), 3 ) == 0 ) ))  ) ) 
                     {
                     // Appends "=" (byte 61) until the length is a multiple of three, so "ABCD" (4)
@@ -146,7 +146,7 @@ namespace UserModule_BASE64
                     else 
                         {
                         // Index 64 is the "=" entry, used for output slots that come from padding.
-                        O1 = (ushort) ( 64 ) ; 
+                        O1 = 64 ; 
                         } 
                     
                     
@@ -162,10 +162,10 @@ namespace UserModule_BASE64
                     
                     else 
                         {
-                        O2 = (ushort) ( VAL1 ) ; 
+                        O2 = VAL1 ; 
                         // TOEND is never cleared inside the loop. Since padding is only ever appended
                         // at the end, only the last group can reach this branch.
-                        TOEND = (ushort) ( 1 ) ; 
+                        TOEND = 1 ; 
                         } 
                     
                     if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( TOEND == 0 ))  ) ) 
@@ -178,7 +178,7 @@ namespace UserModule_BASE64
                     
                     else 
                         {
-                        O3 = (ushort) ( 64 ) ; 
+                        O3 = 64 ; 
                         } 
                     
                     if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( Functions.Length( PROCESS__DOLLAR__ ) > PADS ))  ) ) 
@@ -189,7 +189,7 @@ namespace UserModule_BASE64
                     
                     else 
                         {
-                        O4 = (ushort) ( 64 ) ; 
+                        O4 = 64 ; 
                         } 
                     
                     // Each group adds four characters. RETVAL was created with room for 57, so at
