@@ -121,16 +121,14 @@ namespace UserModule_BASE64
                 // RETVAL is cleared before the loop appends to it, so each call starts from an
                 // empty result.
                 Functions.ClearBuffer ( RETVAL ) ; 
-                ushort __FN_FORSTART_VAL__1 = ( ushort ) ( 1 ) ;
                 // This is computed after the padding, so the division is exact and each pass
                 // handles exactly one group of three characters.
-                ushort __FN_FOREND_VAL__1 = (ushort)((Functions.Length( PROCESS__DOLLAR__ ) / 3)); 
-                int __FN_FORSTEP_VAL__1 = (int)1; 
+                ushort GROUPS = (ushort) ( Functions.Length( PROCESS__DOLLAR__ ) / 3 ) ; 
                 // Each pass consumes three characters from PROCESS$ through GetC, and
                 // Byte(PROCESS$, 1) always looks at the next unconsumed one. The steps must run in
                 // this order: every VALn is taken from the peeked byte before the GetC that
                 // removes it.
-                for ( I  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (I >= __FN_FORSTART_VAL__1) && (I <= __FN_FOREND_VAL__1) ) : ( (I <= __FN_FORSTART_VAL__1) && (I >= __FN_FOREND_VAL__1) ) ; I  += (ushort)__FN_FORSTEP_VAL__1) 
+                for ( I = 1; I <= GROUPS; I++ ) 
                     { 
                     if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( Functions.Length( PROCESS__DOLLAR__ ) > PADS ))  ) ) 
                         { 
