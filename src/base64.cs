@@ -29,7 +29,7 @@ namespace UserModule_BASE64
             RETVAL  = new CrestronString( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 57, __caller__ );
             // 65 entries: the 64 Base64 digits at 0–63, plus "=" at 64 for padded slots.
             CrestronString[] BASE64TABLE = new CrestronString[ 65 ];
-            for( uint i = 0; i < 65; i++ )
+            for( uint i = 0; i < BASE64TABLE.Length; i++ )
                 BASE64TABLE [i] = new CrestronString( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 1, __caller__ );
             
             BASE64TABLE [ 0 ] .UpdateValue ( "A"  ) ; 
